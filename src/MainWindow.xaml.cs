@@ -54,6 +54,7 @@ namespace PackageSourceChanger
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             config = Config.GetConfig();
+            OnPropertyChanged("Connected");
 
             this.Title = string.Format("Cylebex Package Source Changer {0}", System.Reflection.Assembly.GetExecutingAssembly().GetName().Version);
 
@@ -98,6 +99,7 @@ namespace PackageSourceChanger
             try
             {
                 config.connection = ConfigMgr.ConfigMgr.Connect(config.sConfigMgrServer);
+                OnPropertyChanged("Connected");
                 _ctx.Send(this.AddProgressEntry, String.Format("Connected Successfully"));
             }
             catch (Exception exx) 
@@ -546,6 +548,7 @@ namespace PackageSourceChanger
                 }
                 else
                 {
+                    SelectedPackages = new List<Package>();
                     LabelSelectedPackages.Content = string.Format("Selected packages: 0");
                     AddProgressEntry(string.Format("Selected packages: 0"));
                 }
