@@ -46,7 +46,7 @@ namespace PackageSourceChanger
 
         private static Config _instance;
 
-        protected Config() { }
+        protected Config() { log = new ConfigMgr.Log(); }
 
         public static Config GetConfig()
         {
@@ -55,10 +55,15 @@ namespace PackageSourceChanger
                 _instance = new Config();
 
                 // ReadConfig overwrites _instance, so the blank object made above is discarded
-                // when the read succeeds. If the file is missing, the FileStream constructor
-                // throws and _instance stays the blank object, which later calls return without
-                // reading.
-                _instance.ReadConfig();
+                // when the read succeeds. If the file is missing, _instance stays the blank
+                // object, which later calls return without reading.
+                try
+                {
+                    _instance.ReadConfig();
+                }
+                catch (FileNotFoundException)
+                {
+                }
             }
 
             return _instance;
@@ -84,8 +89,14 @@ namespace PackageSourceChanger
             XmlSerializer DeSerializer = new XmlSerializer(typeof(Config));
 
             FileStream FileStreamObject = new FileStream("Configuration.xml", FileMode.Open, FileAccess.Read);
-            _instance = DeSerializer.Deserialize(FileStreamObject) as Config;
-            FileStreamObject.Close();
+            try
+            {
+                _instance = DeSerializer.Deserialize(FileStreamObject) as Config;
+            }
+            finally
+            {
+                FileStreamObject.Close();
+            }
         }
         
        

@@ -152,47 +152,58 @@ namespace PackageSourceChanger
                 _ctx.Send(this.AddProgressEntry, String.Format("Connecting to ConfigMgr Server: {0}", config.sConfigMgrServer));
                 _ctx.Send(this.AddProgressEntry, String.Format("Connected Successfully"));
             }
-            IResultObject ioFind = config.connection.QueryProcessor.ExecuteQuery(fquery);
-            int iCountFind = ConfigMgr.ConfigMgr.CountIResultObject(ioFind);
-            _ctx.Send(this.AddProgressEntry, String.Format("Total number of packages with {0} in source: {1}", Find, iCountFind));
+            try
+            {
+                IResultObject ioFind = config.connection.QueryProcessor.ExecuteQuery(fquery);
+                int iCountFind = ConfigMgr.ConfigMgr.CountIResultObject(ioFind);
+                _ctx.Send(this.AddProgressEntry, String.Format("Total number of packages with {0} in source: {1}", Find, iCountFind));
 
-            ioFind = config.connection.QueryProcessor.ExecuteQuery(fquery);
+                ioFind = config.connection.QueryProcessor.ExecuteQuery(fquery);
             
 
-            foreach (IResultObject iPackage in ioFind)
+                foreach (IResultObject iPackage in ioFind)
+                {
+                    bool exitLoop = false;
+                    MessageBoxResult r = MessageBox.Show(String.Format("Package ID: {0} Name: {1}\nProcess Package?", iPackage["PackageID"].StringValue, iPackage["Name"].StringValue), "Next Package", MessageBoxButton.YesNoCancel, MessageBoxImage.Warning);
+                    switch (r)
+                    {
+                        case MessageBoxResult.Yes:
+                            _ctx.Send(this.AddProgressEntry, String.Format("Processing next package"));
+                            string oldpath = iPackage["pkgsourcepath"].StringValue;
+                            _ctx.Send(this.AddProgressEntry, String.Format("Fixing package: {0}", iPackage["Name"].StringValue));
+                            _ctx.Send(this.AddProgressEntry, String.Format("Old Source: {0}", oldpath));
+                            string newpath = oldpath.ToLower().Replace(Find.ToLower(), Replace.ToLower());
+                            _ctx.Send(this.AddProgressEntry, String.Format("New Source: {0}", newpath));
+
+                            if (CopyFiles)
+                            {
+                                _ctx.Send(this.AddProgressEntry, String.Format("Copying package content.."));
+                                if (!CopyDirectory(oldpath, newpath, OverwriteFiles))
+                                {
+                                    _ctx.Send(this.AddProgressEntry, String.Format("Package ID: {0} Name: {1} not migrated: copying the content failed", iPackage["PackageID"].StringValue, iPackage["Name"].StringValue));
+                                    break;
+                                }
+                            }
+
+                            iPackage["pkgsourcepath"].StringValue = newpath;
+                            iPackage.Put();
+                            _ctx.Send(this.AddProgressEntry, String.Format("Package ID: {0} Name: {1} migrated successfully!", iPackage["PackageID"].StringValue, iPackage["Name"].StringValue));
+                            break;
+                        case MessageBoxResult.No:
+                            break;
+                        case MessageBoxResult.Cancel:
+                            exitLoop = true;
+                            break;
+                    }
+                    if (exitLoop )
+                    {
+                        break;
+                    }
+                }
+            }
+            catch (Exception exx)
             {
-                bool exitLoop = false;
-                MessageBoxResult r = MessageBox.Show(String.Format("Package ID: {0} Name: {1}\nProcess Package?", iPackage["PackageID"].StringValue, iPackage["Name"].StringValue), "Next Package", MessageBoxButton.YesNoCancel, MessageBoxImage.Warning);
-                switch (r)
-                {
-                    case MessageBoxResult.Yes:
-                        _ctx.Send(this.AddProgressEntry, String.Format("Processing next package"));
-                        string oldpath = iPackage["pkgsourcepath"].StringValue;
-                        _ctx.Send(this.AddProgressEntry, String.Format("Fixing package: {0}", iPackage["Name"].StringValue));
-                        _ctx.Send(this.AddProgressEntry, String.Format("Old Source: {0}", oldpath));
-                        string newpath = oldpath.ToLower().Replace(Find.ToLower(), Replace.ToLower());
-                        _ctx.Send(this.AddProgressEntry, String.Format("New Source: {0}", newpath));
-
-                        if (CopyFiles)
-                        {
-                            _ctx.Send(this.AddProgressEntry, String.Format("Copying package content.."));
-                            CopyDirectory(oldpath, newpath, OverwriteFiles);
-                        }
-
-                        iPackage["pkgsourcepath"].StringValue = newpath;
-                        iPackage.Put();
-                        _ctx.Send(this.AddProgressEntry, String.Format("Package ID: {0} Name: {1} migrated successfully!", iPackage["PackageID"].StringValue, iPackage["Name"].StringValue));
-                        break;
-                    case MessageBoxResult.No:
-                        break;
-                    case MessageBoxResult.Cancel:
-                        exitLoop = true;
-                        break;
-                }
-                if (exitLoop )
-                {
-                    break;
-                }
+                _ctx.Send(this.AddProgressEntry, String.Format("Error migrating packages: {0}", exx.Message));
             }
         }
 
@@ -214,30 +225,40 @@ namespace PackageSourceChanger
 
                 foreach (Package package in selectedPackages)
                 {
-                    string fquery = String.Format("SELECT * FROM SMS_Package where packageid = '{0}'", package.PackageId);
-                    IResultObject ioPackage = config.connection.QueryProcessor.ExecuteQuery(fquery);
-
-                    foreach (IResultObject iPackage in ioPackage)
+                    try
                     {
-                        _ctx.Send(this.AddProgressEntry, String.Format("Processing next package"));
-                        string oldpath = iPackage["pkgsourcepath"].StringValue;
-                        _ctx.Send(this.AddProgressEntry, String.Format("Fixing package: {0}", iPackage["Name"].StringValue));
-                        _ctx.Send(this.AddProgressEntry, String.Format("Old Source: {0}", oldpath));
-                        string newpath = oldpath.ToLower().Replace(Find.ToLower(), Replace.ToLower());
-                        _ctx.Send(this.AddProgressEntry, String.Format("New Source: {0}", newpath));
+                        string fquery = String.Format("SELECT * FROM SMS_Package where packageid = '{0}'", package.PackageId);
+                        IResultObject ioPackage = config.connection.QueryProcessor.ExecuteQuery(fquery);
 
-                        if (CopyFiles)
+                        foreach (IResultObject iPackage in ioPackage)
                         {
-                            _ctx.Send(this.AddProgressEntry, String.Format("Copying package content.."));
-                            CopyDirectory(oldpath, newpath, OverwriteFiles);
+                            _ctx.Send(this.AddProgressEntry, String.Format("Processing next package"));
+                            string oldpath = iPackage["pkgsourcepath"].StringValue;
+                            _ctx.Send(this.AddProgressEntry, String.Format("Fixing package: {0}", iPackage["Name"].StringValue));
+                            _ctx.Send(this.AddProgressEntry, String.Format("Old Source: {0}", oldpath));
+                            string newpath = oldpath.ToLower().Replace(Find.ToLower(), Replace.ToLower());
+                            _ctx.Send(this.AddProgressEntry, String.Format("New Source: {0}", newpath));
+
+                            if (CopyFiles)
+                            {
+                                _ctx.Send(this.AddProgressEntry, String.Format("Copying package content.."));
+                                if (!CopyDirectory(oldpath, newpath, OverwriteFiles))
+                                {
+                                    _ctx.Send(this.AddProgressEntry, String.Format("Package ID: {0} Name: {1} not migrated: copying the content failed", iPackage["PackageID"].StringValue, iPackage["Name"].StringValue));
+                                    continue;
+                                }
+                            }
+
+                            iPackage["pkgsourcepath"].StringValue = newpath;
+                            iPackage.Put();
+                            _ctx.Send(this.AddProgressEntry, String.Format("Package ID: {0} Name: {1} migrated successfully!", iPackage["PackageID"].StringValue, iPackage["Name"].StringValue));
+
 
                         }
-
-                        iPackage["pkgsourcepath"].StringValue = newpath;
-                        iPackage.Put();
-                        _ctx.Send(this.AddProgressEntry, String.Format("Package ID: {0} Name: {1} migrated successfully!", iPackage["PackageID"].StringValue, iPackage["Name"].StringValue));
-
-
+                    }
+                    catch (Exception exx)
+                    {
+                        _ctx.Send(this.AddProgressEntry, String.Format("Error migrating package {0}: {1}", package.PackageId, exx.Message));
                     }
                 }
             }
@@ -251,6 +272,7 @@ namespace PackageSourceChanger
                 _ctx.Send(this.AddProgressEntry, String.Format("Copying Folder: {0} to Folder: {1}", SourcePath, DestinationPath));
                 SourcePath = SourcePath.EndsWith(@"\") ? SourcePath : SourcePath + @"\";
                 DestinationPath = DestinationPath.EndsWith(@"\") ? DestinationPath : DestinationPath + @"\";
+                ret = true;
 
                 if (Directory.Exists(SourcePath))
                 {
@@ -269,10 +291,10 @@ namespace PackageSourceChanger
                             ret = false;
                     }
                 }
-                ret = true;
             }
-            catch (Exception )
+            catch (Exception exx)
             {
+                _ctx.Send(this.AddProgressEntry, String.Format("Error copying folder {0}: {1}", SourcePath, exx.Message));
                 ret = false;
             }
             return ret;
@@ -377,15 +399,22 @@ namespace PackageSourceChanger
             
             if (config.connection != null )
             {
-                _ctx.Send(this.AddProgressEntry, String.Format("Packages:"));
-                IResultObject ioFind = config.connection.QueryProcessor.ExecuteQuery(fquery);
-                int iSource = 0;
-                foreach (IResultObject iPackage in ioFind)
+                try
                 {
-                    iSource++;
-                    _ctx.Send(this.AddProgressEntry, String.Format("Package ID: {0} Name: {1}", iPackage["PackageID"].StringValue, iPackage["Name"].StringValue));
+                    _ctx.Send(this.AddProgressEntry, String.Format("Packages:"));
+                    IResultObject ioFind = config.connection.QueryProcessor.ExecuteQuery(fquery);
+                    int iSource = 0;
+                    foreach (IResultObject iPackage in ioFind)
+                    {
+                        iSource++;
+                        _ctx.Send(this.AddProgressEntry, String.Format("Package ID: {0} Name: {1}", iPackage["PackageID"].StringValue, iPackage["Name"].StringValue));
+                    }
+                    _ctx.Send(this.AddProgressEntry, String.Format("Total number of packages with {0} in source: {1}", Find, iSource));
                 }
-                _ctx.Send(this.AddProgressEntry, String.Format("Total number of packages with {0} in source: {1}", Find, iSource));
+                catch (Exception exx)
+                {
+                    _ctx.Send(this.AddProgressEntry, String.Format("Error querying packages: {0}", exx.Message));
+                }
             }
         }
 
@@ -393,10 +422,7 @@ namespace PackageSourceChanger
         {
             set
             {
-                if (_progresslist == null)
-                {
-                    _progresslist = new ObservableCollection<string>();
-                }
+                _progresslist = value;
                 OnPropertyChanged("ProgressList");
             }
             get
@@ -510,21 +536,28 @@ namespace PackageSourceChanger
 
             if (config.connection != null)
             {
-                IResultObject ioFind = config.connection.QueryProcessor.ExecuteQuery(fquery);
-                int iSource = 0;
-                Package package;
-                foreach (IResultObject iPackage in ioFind)
+                try
                 {
-                    iSource++;
-                    package = new Package();
-                    package.PackageId = iPackage["PackageID"].StringValue;
-                    package.Name = iPackage["Name"].StringValue;
-                    package.Source = iPackage["pkgsourcepath"].StringValue;
-                    package.IsSelected = true;
-                    Packages.Add(package);
-                }
+                    IResultObject ioFind = config.connection.QueryProcessor.ExecuteQuery(fquery);
+                    int iSource = 0;
+                    Package package;
+                    foreach (IResultObject iPackage in ioFind)
+                    {
+                        iSource++;
+                        package = new Package();
+                        package.PackageId = iPackage["PackageID"].StringValue;
+                        package.Name = iPackage["Name"].StringValue;
+                        package.Source = iPackage["pkgsourcepath"].StringValue;
+                        package.IsSelected = true;
+                        Packages.Add(package);
+                    }
 
-                _ctx.Send(this.ShowSelectPackages, Packages);
+                    _ctx.Send(this.ShowSelectPackages, Packages);
+                }
+                catch (Exception exx)
+                {
+                    _ctx.Send(this.AddProgressEntry, String.Format("Error querying packages: {0}", exx.Message));
+                }
 
             }
         }

@@ -1,7 +1,7 @@
 /*
  * Stand-in for the maker's ConfigMgr helper library: connecting to the stand-in site (see
  * ManagementProvider.cs), counting a result's rows, and the log file that the program writes
- * every progress entry to.
+ * every progress entry to (nothing is written while no log file is set).
  */
 using System;
 using System.IO;
@@ -45,6 +45,10 @@ namespace ConfigMgr
 
         public void WriteLine(string line)
         {
+            if (string.IsNullOrEmpty(LogFile))
+            {
+                return;
+            }
             File.AppendAllText(LogFile, string.Format("{0:yyyy-MM-dd HH:mm:ss} {1}{2}", DateTime.Now, line, Environment.NewLine));
         }
     }

@@ -1,11 +1,28 @@
 using System;
 using System.IO;
+using System.Reflection;
 using Xunit;
 
 namespace PackageSourceChanger.Tests
 {
     public class ConfigTests
     {
+        public ConfigTests()
+        {
+            // Each test starts as the program does, before any settings are loaded.
+            typeof(Config).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+
+        [Fact]
+        public void FirstStartWithoutConfigurationXmlGivesBlankSettings()
+        {
+            Directory.SetCurrentDirectory(Directory.CreateTempSubdirectory().FullName);
+
+            Config config = Config.GetConfig();
+            Assert.False(config.LicenseAccepted);
+            Assert.NotNull(config.log);
+        }
+
         [Fact]
         public void SettingsAreReadFromAndSavedToConfigurationXml()
         {
