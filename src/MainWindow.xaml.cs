@@ -22,7 +22,6 @@ namespace PackageSourceChanger
         Config config;
        
         private ObservableCollection<String> _progresslist;
-        private int _progress;
         // Define the event.
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -210,7 +209,7 @@ namespace PackageSourceChanger
 
         public void FixPackagesNew()
         {
-            List<Package> selectedPackages = SelectedPackages as List<Package>;
+            List<Package> selectedPackages = SelectedPackages;
 
             if (config.connection == null)
             {
@@ -348,8 +347,8 @@ namespace PackageSourceChanger
 
             Find = textBoxFind.Text;
             Replace = textBoxReplace.Text;
-            CopyFiles = (bool)checkBoxCopyContent.IsChecked ? true : false;
-            OverwriteFiles = (bool)checkBoxOverwrite.IsChecked ? true : false;
+            CopyFiles = (bool)checkBoxCopyContent.IsChecked;
+            OverwriteFiles = (bool)checkBoxOverwrite.IsChecked;
 
             Thread t1 = new Thread(FixPackagesNew) { IsBackground = true };
             t1.Start();
@@ -360,7 +359,7 @@ namespace PackageSourceChanger
             AddProgressEntry(string.Format("Verifying {0} folder...", title));
             try
             {
-                DateTime testdate = Directory.GetCreationTime(path);
+                Directory.GetCreationTime(path);
                 return true;
             }
             catch (Exception e)
@@ -539,11 +538,9 @@ namespace PackageSourceChanger
                 try
                 {
                     IResultObject ioFind = config.connection.QueryProcessor.ExecuteQuery(fquery);
-                    int iSource = 0;
                     Package package;
                     foreach (IResultObject iPackage in ioFind)
                     {
-                        iSource++;
                         package = new Package();
                         package.PackageId = iPackage["PackageID"].StringValue;
                         package.Name = iPackage["Name"].StringValue;
