@@ -561,9 +561,9 @@ namespace PackageSourceChanger
         
         public void ShowSelectPackages(object _entry)
         {
-            ObservableCollection<Package> Packages = _entry as ObservableCollection<Package>;
+            ObservableCollection<Package> packages = _entry as ObservableCollection<Package>;
 
-            if (Packages != null && Packages.Count > 0)
+            if (packages != null && packages.Count > 0)
             {
                 SelectPackagesWindow win = new SelectPackagesWindow(this.Packages);
                 win.Owner = this;
